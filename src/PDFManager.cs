@@ -85,8 +85,12 @@ namespace PDFParseManager
                 if (i == records.Count - 1)
                 {
                     string val = records[i].Description;
+                    // As in the non-recurring table, the total text may land in the quantity cell.
+                    if (string.IsNullOrEmpty(val))
+                        val = records[i].Quantity;
                     records[i].Description = val.Substring(0, "Total Monthly Recurring Price:".Length);
                     records[i].Price = val.Substring("Total Monthly Recurring Price:".Length + 1);
+                    records[i].Quantity = string.Empty;
 
                 }
             }

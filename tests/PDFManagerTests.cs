@@ -66,17 +66,23 @@ namespace PDFParseManager
             }, Rows(page.Recurring));
         }
 
-        [Fact]
-        public void ProcessNonRecurringTakesTotalFromQuantityWhenDescriptionIsEmpty()
+        [Theory]
+        [InlineData("Total Non-Recurring Price:")]
+        [InlineData("Total Monthly Recurring Price:")]
+        public void ProcessTakesTotalFromQuantityWhenDescriptionIsEmpty(string label)
         {
             List<Data> records = new List<Data>
             {
-                new Data { Description = "", Quantity = "Total Non-Recurring Price: 75.00", UnitPrice = "", Price = "" },
+                new Data { Description = "", Quantity = label + " 75.00", UnitPrice = "", Price = "" },
             };
 
-            new PDFManager(QuotePath).ProcessNonRecurring(records);
+            PDFManager manager = new PDFManager(QuotePath);
+            if (label.Contains("Monthly"))
+                manager.ProcessRecurring(records);
+            else
+                manager.ProcessNonRecurring(records);
 
-            Assert.Equal(new[] { "Total Non-Recurring Price:|||75.00" }, Rows(records));
+            Assert.Equal(new[] { label + "|||75.00" }, Rows(records));
         }
 
         [Fact]
