@@ -127,9 +127,9 @@ namespace PDFParseManager
         public List<Data> RetrieveTable(XElement element, string tableHeader)
         {
             XElement table =  FindSpecificTable(element, tableHeader);
-            List<Data> personObjects = ConvertToObject(table, tableHeader);
+            List<Data> records = ConvertToObject(table, tableHeader);
 
-            return personObjects;
+            return records;
         }
 
         public void RetrieveTables(XElement element)
@@ -152,8 +152,8 @@ namespace PDFParseManager
         {
             // Throws if no cell contains the header; the table is the grandparent of the header
             // cell.
-            XElement table = element.Descendants("cell").First(ele => ele.Value.Contains(tableHeader));
-            return table.Parent.Parent;
+            XElement headerCell = element.Descendants("cell").First(ele => ele.Value.Contains(tableHeader));
+            return headerCell.Parent.Parent;
         }
 
         public Data ConvertRowToObject(XElement element)
@@ -174,9 +174,9 @@ namespace PDFParseManager
 
             List<XElement> rows = element.Descendants("row").ToList();
 
-           List<Data> personObjects = rows.Select(row => ConvertRowToObject(row)).ToList();
+            List<Data> records = rows.Select(row => ConvertRowToObject(row)).ToList();
 
-            return personObjects;
+            return records;
 
         }
 
@@ -191,12 +191,12 @@ namespace PDFParseManager
             string quoteId = string.Empty;
             int quoteNumber = 0;
            
-            XElement parentElement = element.Descendants("cell").FirstOrDefault(ele => ele.Value.Contains("Quote ID"));
+            XElement labelCell = element.Descendants("cell").FirstOrDefault(ele => ele.Value.Contains("Quote ID"));
 
             // Throws if no "Quote ID" cell exists.
-            XElement nextElement = (XElement)parentElement.NextNode;
+            XElement valueCell = (XElement)labelCell.NextNode;
 
-            quoteId = nextElement.Value.Split(' ').ToList().FirstOrDefault(str => str.Length == 6 && Int32.TryParse(str, out quoteNumber));
+            quoteId = valueCell.Value.Split(' ').ToList().FirstOrDefault(str => str.Length == 6 && Int32.TryParse(str, out quoteNumber));
 
             return quoteId;
         }
