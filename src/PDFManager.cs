@@ -135,11 +135,10 @@ namespace PDFParseManager
         public void RetrieveTables(XElement element)
         {
             
-            XElement table = element;
            
 
-            XElement NonRecurringTable = FindSpecificTable(table, "Service/Equipment Prices Non-Recurring");
-            XElement RecurringTable = FindSpecificTable(table, "Service/Equipment Prices Monthly Recurring");
+            XElement NonRecurringTable = FindSpecificTable(element, "Service/Equipment Prices Non-Recurring");
+            XElement RecurringTable = FindSpecificTable(element, "Service/Equipment Prices Monthly Recurring");
 
             // Converting to table object
             var NonRecurringObjects = ConvertToObject(NonRecurringTable, "Service/Equipment Prices Non-Recurring");
@@ -188,15 +187,13 @@ namespace PDFParseManager
         /// </summary>
         public string RetrieveQuoteID(XElement element)
         {
-            string quoteId = string.Empty;
-            int quoteNumber = 0;
            
             XElement labelCell = element.Descendants("cell").FirstOrDefault(ele => ele.Value.Contains("Quote ID"));
 
             // Throws if no "Quote ID" cell exists.
             XElement valueCell = (XElement)labelCell.NextNode;
 
-            quoteId = valueCell.Value.Split(' ').ToList().FirstOrDefault(str => str.Length == 6 && Int32.TryParse(str, out quoteNumber));
+            string quoteId = valueCell.Value.Split(' ').FirstOrDefault(str => str.Length == 6 && Int32.TryParse(str, out _));
 
             return quoteId;
         }
